@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Shows newly unlocked items one at a time. Negative ids are balls (wheels), where the sprite uses
-/// the absolute value. Zero and above are trails.
+/// the absolute value. Zero and above are trails, whose sprites are numbered from 1 as in LockedRoot.
 /// </summary>
 public class UnlockRoot : BasePopRoot
 {
@@ -27,7 +27,7 @@ public class UnlockRoot : BasePopRoot
             }
             else
             {
-                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0]);
+                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0] + 1);
             }
             ScreenManager.Instance.ShowPop(this);
         }
@@ -60,7 +60,7 @@ public class UnlockRoot : BasePopRoot
             }
             else
             {
-                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0]);
+                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0] + 1);
             }
         }
         else
@@ -96,7 +96,7 @@ public class UnlockRoot : BasePopRoot
             }
             else
             {
-                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0]);
+                sprite.spriteName = "UI_Customize_Trail" + string.Format("{0:D2}", sprite_unlock_list[0] + 1);
             }
         }
         else

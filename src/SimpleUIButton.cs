@@ -1,0 +1,5 @@
+/// <summary>
+/// The music, sound and vibration toggles.
+/// </summary>
+public class SimpleUIButton : UIButtonColor {
+}

@@ -1,0 +1,5 @@
+public enum UVDirection {
+	X,
+	Y,
+	XY
+}
