@@ -206,7 +206,7 @@ namespace UnityEngine
 		public void Play ()
 		{
 			isPlaying = true;
-			Debug.Log ("audio: music " + clip.name);
+			Debug.Log ("audio: music " + clip.name + (mute ? " (muted)" : ""));
 		}
 		public void PlayOneShot (AudioClip sound) => Debug.Log ("audio: sound " + sound.name);
 	}

@@ -238,7 +238,7 @@ public class JobTests : SceneTest
 		Run ("call LockedRoot Buy");
 		Assert.False (Shown (locked) || GameData.Instance.isWheelUnlock (2));
 		Assert.Equal (100, GameData.Instance.getCoinNum ());
-		Run ("call StoreRoot ChooseWheel 2", "call LockedRoot Buy", "call StoreRoot ChooseWheel 0", "call StoreRoot ChooseWheel 2");
+		Run ("call StoreRoot ChooseWheel 2", "call LockedRoot Buy");
 		Assert.Equal (0, GameData.Instance.getCoinNum ());
 		Run ("call StoreRoot ChooseTrail 1");
 		Assert.Equal ("累计游戏 3 局", locked.UnlockConditionLabel.text);
@@ -246,8 +246,10 @@ public class JobTests : SceneTest
 		Run ("call UIManager CloseStore");
 		Assert.False (Shown (locked));
 		Assert.Same (ui.homeRoot, Screen);
-		Assert.Equal (1, GameData.Instance.getWheelNum ());
 		Assert.Equal (1, GameManager.Instance.getPlayer ().wheel_num);
+		Run ("call UIManager OpenStore", "call StoreRoot ChooseWheel 0", "call UIManager CloseStore");
+		Assert.Equal (0, GameData.Instance.getWheelNum ());
+		Assert.Equal (0, GameManager.Instance.getPlayer ().wheel_num);
 	}
 
 	[Fact]
