@@ -93,6 +93,9 @@ public class LevelGameOverRoot : BaseRoot {
 		percentLabel.text = progress + string.Empty;
 
 		restartLabel.text = "-重新开始-";
+		if (revive_times > 0) {
+			countDown ();
+		}
 	}
 
 	public void Complete(int total_score, int high_score, bool new_record) {

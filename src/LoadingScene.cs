@@ -35,9 +35,9 @@ public class LoadingScene : MonoBehaviour {
 		int toProgress = 0;
 		op = Application.LoadLevelAsync(1);
 		// Activation is held back so the bar can reach the loaded amount first; progress stops at
-		// 0.9 until activation is allowed.
+		// 0.9 until activation is allowed, so the bar fills to 90 before the scene activates.
 		op.allowSceneActivation = false;
-		while (op.progress < 0.9f) {
+		while (displayProgress < 90) {
 			toProgress = (int)(op.progress * 100);
 			while (displayProgress < toProgress) {
 				displayProgress++;

@@ -190,15 +190,14 @@ public class UIManager : MonoBehaviour
     public void Pause()
     {
         Debug.Log("miroro---UIManager--Pause");
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call<string>("showFALLFullVideo", 0);
-        // The ad call comes before this guard, so it runs even when the game is already paused or
-        // over.
+        // The guard comes before the ad call, so an ad's own focus loss can't ask for another.
         if (MonoSingleton<GameManager>.Instance.getGamePause() || MonoSingleton<GameManager>.Instance.getGameOver())
         {
             return;
         }
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jo.Call<string>("showFALLFullVideo", 0);
         MonoSingleton<GameManager>.Instance.Pause();
         ScreenManager.Instance.ShowPop(gamePauseRoot);
         if (can_show_banner)

@@ -173,6 +173,11 @@ public class JobTests : SceneTest
 		Run ("wait 3");
 		Assert.Equal ("100", over.coinLabel.text);
 		Assert.True (Shown (over.restartButton));
+		Run ("call LevelGameOverRoot UpdateProgress 130 200 false 45 1", "wait 1");
+		Assert.True (Shown (over.vedioButton) && !Shown (over.restartButton));
+		Run ("wait 4.5");
+		Assert.False (Shown (over.vedioButton));
+		Assert.True (Shown (over.restartButton));
 		over.Complete (150, 150, true);
 		Assert.True (Shown (over.completeSprite) && Shown (over.newRecordTweener));
 		Assert.Equal ("-下一关-", over.restartLabel.text);
@@ -358,7 +363,7 @@ public class JobTests : SceneTest
 		Home ();
 		Run ("call UIManager OpenStore");
 		WheelButton slot = ui.storeRoot.GetComponentInChildren<WheelButton> ();
-		foreach ((float x, float scale) in new[] { (0f, 1f), (15f, 0.9f), (735f, 0.9f), (705f, 0.8f), (-15f, 0.9f) }) {
+		foreach ((float x, float scale) in new[] { (0f, 1f), (15f, 0.9f), (735f, 0.9f), (705f, 0.9f), (360f, 0.8f), (-15f, 0.9f) }) {
 			slot.transform.localPosition = new Vector3 (x, 0);
 			Run ("wait 0.04");
 			Assert.Equal (scale, slot.transform.localScale.x, 3);

@@ -22,7 +22,7 @@ public abstract class SceneTest
 	{
 		foreach (var p in prefs) PlayerPrefs.SetInt (p.key, p.value);
 		Host.LoadScene (0);
-		Run ("wait 4");
+		Run ("wait 5");
 		ui = GameManager.Instance.uiManager;
 	}
 
