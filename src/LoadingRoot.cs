@@ -5,7 +5,7 @@ public class LoadingRoot : BaseRoot {
 	public UIProgressBar progressBar;
 
 	void Start () {
-		StartCoroutine (StartLoading_4 ());
+		StartCoroutine (StartLoading ());
 	}
 
 	void SetScreen() {
@@ -15,7 +15,7 @@ public class LoadingRoot : BaseRoot {
 	/// <summary>
 	/// Fills the bar from 90 to 100 at one step per frame, then finishes loading.
 	/// </summary>
-	IEnumerator StartLoading_4()  {
+	IEnumerator StartLoading()  {
 		int displayProgress = 90;
 		int toProgress = 100;
 		while (displayProgress < toProgress) {

@@ -30,7 +30,7 @@ public class LoadingScene : MonoBehaviour {
 		animation.Play ();
 	}
 
-	IEnumerator StartLoading_4()  {
+	IEnumerator StartLoading()  {
 		int displayProgress = 0;
 		int toProgress = 0;
 		op = Application.LoadLevelAsync(1);
@@ -51,7 +51,7 @@ public class LoadingScene : MonoBehaviour {
 	}
 
 	private void StartLoad() {
-		StartCoroutine (StartLoading_4 ());
+		StartCoroutine (StartLoading ());
 		tweener.PlayForward ();
 	}
 
