@@ -8,7 +8,7 @@ public class MySky : MonoBehaviour {
     public float xSpeed;
     public float ySpeed;
 
-    Material materail;
+    Material material;
 
     private float preRealTime;
 
@@ -16,8 +16,8 @@ public class MySky : MonoBehaviour {
 	void Start () {
         // Reading the material makes a per-renderer instance, so other objects sharing it are not
         // scrolled.
-        materail = renderer.material;
-        materail.mainTextureOffset = Vector2.zero;
+        material = renderer.material;
+        material.mainTextureOffset = Vector2.zero;
 	}
 	
     void OnEnable()
@@ -35,7 +35,7 @@ public class MySky : MonoBehaviour {
         switch (uvDirection)
         {
             case UVDirection.X:
-                float tmpX = materail.mainTextureOffset.x + xSpeed * deltaTime;
+                float tmpX = material.mainTextureOffset.x + xSpeed * deltaTime;
                 // The offset wraps by one tile, so it stays near -1..1. With tiling repeat, the
                 // image looks the same.
                 if (tmpX > 1f)
@@ -46,10 +46,10 @@ public class MySky : MonoBehaviour {
                 {
                     tmpX++;
                 }
-                materail.mainTextureOffset = new Vector2(tmpX, materail.mainTextureOffset.y);
+                material.mainTextureOffset = new Vector2(tmpX, material.mainTextureOffset.y);
                 break;
             case UVDirection.Y:
-                float tmpY = materail.mainTextureOffset.y + ySpeed * deltaTime;
+                float tmpY = material.mainTextureOffset.y + ySpeed * deltaTime;
 
                 if (tmpY > 1f)
                 {
@@ -59,10 +59,10 @@ public class MySky : MonoBehaviour {
                 {
                     tmpY++;
                 }
-                materail.mainTextureOffset = new Vector2(materail.mainTextureOffset.x, tmpY);
+                material.mainTextureOffset = new Vector2(material.mainTextureOffset.x, tmpY);
                 break;
             case UVDirection.XY:
-                float tmpXY_x = materail.mainTextureOffset.x + xSpeed * deltaTime;
+                float tmpXY_x = material.mainTextureOffset.x + xSpeed * deltaTime;
                 if (tmpXY_x > 1f)
                 {
                     tmpXY_x--;
@@ -71,7 +71,7 @@ public class MySky : MonoBehaviour {
                 {
                     tmpXY_x++;
                 }
-                float tmpXY_y = materail.mainTextureOffset.y + ySpeed * deltaTime;
+                float tmpXY_y = material.mainTextureOffset.y + ySpeed * deltaTime;
 
                 if (tmpXY_y > 1f)
                 {
@@ -81,7 +81,7 @@ public class MySky : MonoBehaviour {
                 {
                     tmpXY_y++;
                 }
-                materail.mainTextureOffset = new Vector2(tmpXY_x, tmpXY_y);
+                material.mainTextureOffset = new Vector2(tmpXY_x, tmpXY_y);
                 break;
 
         }

@@ -32,7 +32,7 @@ public class UIManager : MonoBehaviour
 
     List<UIPanel> panelList = new List<UIPanel>();
 
-    UITweener[] fullScreeneffectTweeners;
+    UITweener[] fullScreenEffectTweeners;
 
     /// <summary>
     /// Unscaled seconds since the last interstitial reset. It gates the first banner at 18 s and an
@@ -83,7 +83,7 @@ public class UIManager : MonoBehaviour
 
         // Tweeners are cached before the object is deactivated, so Restart can rewind them each
         // time.
-        fullScreeneffectTweeners = fullScreenEffect.GetComponentsInChildren<UITweener>();
+        fullScreenEffectTweeners = fullScreenEffect.GetComponentsInChildren<UITweener>();
         fullScreenEffect.gameObject.SetActive(false);
 
   
@@ -327,9 +327,9 @@ public class UIManager : MonoBehaviour
 
             // Rewinding every tweener before playing lets the effect replay from its start on each
             // restart.
-            for (int i = 0; i < fullScreeneffectTweeners.Length; i++)
+            for (int i = 0; i < fullScreenEffectTweeners.Length; i++)
             {
-                fullScreeneffectTweeners[i].ResetToBeginning();
+                fullScreenEffectTweeners[i].ResetToBeginning();
             }
             fullScreenEffect.Play(true);
 
