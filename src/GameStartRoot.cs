@@ -88,14 +88,14 @@ public class GameStartRoot : BaseRoot {
 	}
 
 	/// <summary>
-	/// additional_score must be at least 1; a value of 0 would index evaluateStrings at -1 and
+	/// combo must be at least 1; a value of 0 would index evaluateStrings at -1 and
 	/// throw.
 	/// </summary>
-	public void UpdateScore(int additional_score, bool isSpecial, int add_score, int total_score, bool new_record) {
-		if (additional_score - 1 >= evaluateStrings.Length) {
+	public void UpdateScore(int combo, bool isSpecial, int add_score, int total_score, bool new_record) {
+		if (combo - 1 >= evaluateStrings.Length) {
 			evaluateLabel.text = evaluateStrings [evaluateStrings.Length - 1];
 		} else {
-			evaluateLabel.text = evaluateStrings [additional_score - 1];
+			evaluateLabel.text = evaluateStrings [combo - 1];
 		}
 
 		// Hidden here, so the evaluateLabel.activeSelf test below is always false; only
@@ -114,10 +114,10 @@ public class GameStartRoot : BaseRoot {
 
 		// The +score label sits lower at 152.2 when another label above it will show, otherwise at
 		// 212.
-		if ((additional_score - 1 > 0 && isSpecial) || evaluateLabel.gameObject.activeSelf || newBestLabel.gameObject.activeSelf) {
+		if ((combo - 1 > 0 && isSpecial) || evaluateLabel.gameObject.activeSelf || newBestLabel.gameObject.activeSelf) {
 			addScoreLabel.transform.localPosition = new Vector3 (-5.0f, 152.2f, 0.0f);
 			// The combo text is skipped when "new best" is showing, so the two never overlap.
-			if ((!newBestLabel.gameObject.activeSelf && additional_score - 1 > 0) && isSpecial) {
+			if ((!newBestLabel.gameObject.activeSelf && combo - 1 > 0) && isSpecial) {
 				evaluateLabelPT.Play (true);
 			}
 		} else {
