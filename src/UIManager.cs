@@ -169,7 +169,7 @@ public class UIManager : MonoBehaviour
         // The integer arguments are passed unchanged to a method on the current Android activity.
         // This call needs an Android player.
         jo.Call<int>("showAds", 0, 0);
-        MonoSingleton<GameManager>.Instance.GameStart();
+        GameManager.Instance.GameStart();
         ScreenManager.Instance.SetScreen(gameStartRoot);
         Platform.HideAdsBanner();
     }
@@ -191,14 +191,14 @@ public class UIManager : MonoBehaviour
     {
         Debug.Log("miroro---UIManager--Pause");
         // The guard comes before the ad call, so an ad's own focus loss can't ask for another.
-        if (MonoSingleton<GameManager>.Instance.getGamePause() || MonoSingleton<GameManager>.Instance.getGameOver())
+        if (GameManager.Instance.getGamePause() || GameManager.Instance.getGameOver())
         {
             return;
         }
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call<string>("showFALLFullVideo", 0);
-        MonoSingleton<GameManager>.Instance.Pause();
+        GameManager.Instance.Pause();
         ScreenManager.Instance.ShowPop(gamePauseRoot);
         if (can_show_banner)
         {
@@ -269,7 +269,7 @@ public class UIManager : MonoBehaviour
     {
         Debug.Log("miroro---UIManager--Revive");
         ScreenManager.Instance.SetScreen(gameStartRoot);
-        MonoSingleton<GameManager>.Instance.Revive();
+        GameManager.Instance.Revive();
         endEffect.gameObject.SetActive(false);
         endEffect.Stop();
         Platform.HideAdsBanner();
@@ -299,12 +299,12 @@ public class UIManager : MonoBehaviour
                 // Init runs before RemoveAndReset, so getGameMode below still reports the mode of
                 // the round that just ended.
                 gameStartRoot.Init(GameMode.ENDLESS);
-                MonoSingleton<GameManager>.Instance.RemoveAndReset();
-                if (MonoSingleton<GameManager>.Instance.getGameMode() == GameMode.ENDLESS)
+                GameManager.Instance.RemoveAndReset();
+                if (GameManager.Instance.getGameMode() == GameMode.ENDLESS)
                 {
                     death_num++;
                     ScreenManager.Instance.SetScreen(homeRoot);
-                    MonoSingleton<GameManager>.Instance.Restart();
+                    GameManager.Instance.Restart();
                 }
                 else
                 {
@@ -381,14 +381,14 @@ public class UIManager : MonoBehaviour
         challengesRoot.CloseConfirm();
         ScreenManager.Instance.SetScreen(readyRoot);
         readyRoot.Init(challengesRoot.target_text);
-        MonoSingleton<GameManager>.Instance.SetGameMode(challengesRoot.mode, star);
+        GameManager.Instance.SetGameMode(challengesRoot.mode, star);
 
     }
     private void BackToChallenge(bool isComplete)
     {
         Debug.Log("miroro---UIManager--BackToChallenge");
         // Resetting to endless here makes the next game from home an endless run.
-        MonoSingleton<GameManager>.Instance.SetGameMode(GameMode.ENDLESS, 0);
+        GameManager.Instance.SetGameMode(GameMode.ENDLESS, 0);
         ScreenManager.Instance.SetScreen(challengesRoot);
         if (!isComplete)
         {
@@ -409,8 +409,8 @@ public class UIManager : MonoBehaviour
         storeRoot.CloseView();      
         // Saves the store's wheel and trail choice and applies it to the live player before
         // returning home.
-        MonoSingleton<GameManager>.Instance.getPlayer().UpdateWheel(storeRoot.SaveWheelNum());
-        MonoSingleton<GameManager>.Instance.getPlayer().UpdateTrail(storeRoot.SaveTrailNum());
+        GameManager.Instance.getPlayer().UpdateWheel(storeRoot.SaveWheelNum());
+        GameManager.Instance.getPlayer().UpdateTrail(storeRoot.SaveTrailNum());
 
         ScreenManager.Instance.SetScreen(homeRoot);
     }
@@ -418,7 +418,7 @@ public class UIManager : MonoBehaviour
     public void ShowExit()
     {
         // On Android, exit is handed to the activity's onQuit. Other platforms do nothing.
-        Debug.Log("MonoSingleton<ScreenManager>.Instance.ShowPop(this.exitRoot);");
+        Debug.Log("ScreenManager.Instance.ShowPop(this.exitRoot);");
 
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -454,7 +454,7 @@ public class UIManager : MonoBehaviour
 
     public void PlayButtonSound()
     {
-        MonoSingleton<AudioManager>.Instance.PlaySound(MonoSingleton<ResourceManager>.Instance.sound_button1);
+        AudioManager.Instance.PlaySound(ResourceManager.Instance.sound_button1);
     }
 
     public void Chaping()

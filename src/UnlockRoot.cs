@@ -66,18 +66,18 @@ public class UnlockRoot : BasePopRoot
         else
         {
             base.Close();
-            MonoSingleton<GameManager>.Instance.uiManager.homeRoot.JudgeStoreRedPoint();
+            GameManager.Instance.uiManager.homeRoot.JudgeStoreRedPoint();
         }
         // The player is refreshed after the queue advances, using the id saved before the removal.
         if (use_level >= 0)
         {
-            MonoSingleton<GameManager>.Instance.getPlayer().UpdateTrail(true);
+            GameManager.Instance.getPlayer().UpdateTrail(true);
             if (GameData.Instance.isTrailVideoItems(use_level, true))
-                MonoSingleton<GameManager>.Instance.uiManager.storeRoot.ShowTrailSelected();
+                GameManager.Instance.uiManager.storeRoot.ShowTrailSelected();
         }
         else
         {
-            MonoSingleton<GameManager>.Instance.getPlayer().UpdateWheel(true);
+            GameManager.Instance.getPlayer().UpdateWheel(true);
         }
 
     }
@@ -102,7 +102,7 @@ public class UnlockRoot : BasePopRoot
         else
         {
             base.Close();
-            MonoSingleton<GameManager>.Instance.uiManager.homeRoot.JudgeStoreRedPoint();
+            GameManager.Instance.uiManager.homeRoot.JudgeStoreRedPoint();
 
         }
     }
