@@ -133,7 +133,7 @@ public class LevelGameOverRoot : BaseRoot {
 			coinObject.transform.parent = transform;
 			coinObject.layer = LayerMask.NameToLayer ("UI");
 			coinObject.transform.localPosition = new Vector3 (80, 283, 0);
-			coinObject.transform.localScale = new Vector3 (0.0f, 0.0f, 0.0f);
+			coinObject.transform.localScale = Vector3.zero;
 			coins [i] = coinObject.AddComponent<UISprite> ();
 			coins [i].atlas = countDownSprite.atlas;
 			coins [i].spriteName = "UI_ZhuJieMian_ZuanShi";
