@@ -18,8 +18,8 @@ public class WheelButton : MonoBehaviour
         float x = Mathf.Abs(transform.localPosition.x % 720f);
         x = Mathf.Min(x, 720f - x);
         // At x=0 the scale is 1.0. At x=15 it is 0.9. At 30 or more it stays 0.8.
-        float all = Mathf.InverseLerp(30f, 0, Mathf.Min(x, 30f));
-        transform.localScale = new Vector3(0.8f + all * 0.2f, 0.8f + all * 0.2f, 1);
+        float nearness = Mathf.InverseLerp(30f, 0, Mathf.Min(x, 30f));
+        transform.localScale = new Vector3(0.8f + nearness * 0.2f, 0.8f + nearness * 0.2f, 1);
 
     }
 }
