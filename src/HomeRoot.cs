@@ -14,8 +14,6 @@ public class HomeRoot : BaseRoot {
 	private UILabel coinLabel;
 
 	void Awake() {
-		// The challenge red point shows at most once per day; on first use it waits until
-		// death_num reaches 5.
 		isSpecial_leave = true;
 		coinLabel = diamondAnchor.GetComponentInChildren<UILabel> ();
 		levelGroup.SetActive (!Platform.isVersionA ());
@@ -26,6 +24,8 @@ public class HomeRoot : BaseRoot {
 		highScoreLabel.text = GameData.Instance.getHighScore () + string.Empty;
 		levelLabel.text = "关卡  " + (GameData.Instance.getLevelNum () + 1);
 		JudgeStoreRedPoint ();
+		// The challenge red point shows at most once per day; on first use it waits until
+		// death_num reaches 5.
 		if (GameData.Instance.getRedPointDay () < Platform.GetDay ()) {
 			// A red point day of 0 means none has been shown yet.
 			if ((GameData.Instance.getRedPointDay () == 0 && GameManager.Instance.uiManager.death_num >= 5) || GameData.Instance.getRedPointDay () > 0) {
