@@ -418,7 +418,7 @@ public class UIManager : MonoBehaviour
     public void ShowExit()
     {
         // On Android, exit is handed to the activity's onQuit. Other platforms do nothing.
-        Debug.Log("ScreenManager.Instance.ShowPop(this.exitRoot);");
+        Debug.Log("MonoSingleton<ScreenManager>.Instance.ShowPop(this.exitRoot);");
 
         if (Application.platform == RuntimePlatform.Android)
         {
